@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Builds and starts the program; under Xvfb where there is no display.
+set -eo pipefail
+cd "$(dirname "$0")"
+dotnet build src/WindowsFormsApplication1.csproj -nologo -v q
+if [ -n "$DISPLAY" ]; then exec mono src/bin/Debug/net48/WindowsFormsApplication1.exe
+else exec xvfb-run -a -s "-screen 0 1280x1024x24" mono src/bin/Debug/net48/WindowsFormsApplication1.exe; fi
