@@ -87,9 +87,10 @@ namespace WindowsFormsApplication1
 					for (int s = 0; s < 50; s++) {
 						Image image2 = pdffiletemp.GetPageImage(cacount, 378);
 						Graphics g = Graphics.FromImage(dafult);
-						// Even pages fill the top slot. Odd pages fill the bottom slot and trigger
-						// the OCR call for the pair.
+						// Even pages fill the top slot of a cleared canvas. Odd pages fill the bottom
+						// slot and trigger the OCR call for the pair.
 						if (cacount % 2 == 0) {
+							g.Clear(Color.White);
 							g.DrawImage(image2, new System.Drawing.Rectangle(0, 0, width, height), new Rectangle(0, 0, image2.Width, image2.Height), GraphicsUnit.Pixel);
 							// A last page with an even index has no partner, so it is sent at
 							// once.

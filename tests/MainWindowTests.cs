@@ -23,7 +23,7 @@ public class MainWindowTests
         {
             Ui.Drop(form, Ui.Data("five.pdf"));
             Assert.Single(Ui.Get<ListView>(form, "lv_file").Items);
-            Assert.Equal(1, Ui.Get<ImageList>(form, "imageList1").Images.Count);
+            Assert.Single(Ui.Get<ImageList>(form, "imageList1").Images);
             // A 300x150 pt page at 378 dpi is 1575x788 pixels, drawn at 30%.
             Assert.Equal(new Size(472, 3 * 236), Ui.Get<Image>(form, "image").Size);
             Assert.Equal("pdf共有5页，目前只显示3页", Ui.Get<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text);
