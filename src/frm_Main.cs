@@ -453,9 +453,9 @@ namespace WindowsFormsApplication1
                     // Rotates the bitmap in place; repeated clicks rotate by a further 90 degrees
                     // each time.
                     image.RotateFlip(RotateFlipType.Rotate90FlipNone);
-                    //旋转判断
-                    if (isHorizontal) rect = new Rectangle(0, 0, image.Height, image.Width);
-                    else rect = new Rectangle(0, 0, image.Width, image.Height);
+                    //旋转判断：横竖互换，绘制矩形随之转向
+                    isHorizontal = !isHorizontal;
+                    rect = new Rectangle(0, 0, rect.Height, rect.Width);
                     pictureBox1.Size = new Size(rect.Width, rect.Height);
                     textBox1.Text = $"rect 的宽{rect.Width}和高{rect.Height},image的宽{image.Width}高{image.Height},picturebox的宽{pictureBox1.Size.Width}和高{pictureBox1.Height}";
 
@@ -475,6 +475,7 @@ namespace WindowsFormsApplication1
                     lv_file.Items.RemoveAt(n);//根据index控制ListView组件对应项目删除
                     imageList1.Images.RemoveAt(n);
                     files.RemoveAt(n);//文件删除：文件名集合移除指定索引文件名
+                    foreach (ListViewItem item in lv_file.Items) item.ImageIndex = item.Index;//后面的项随缩略图前移
                     // Selects the new last item, or clears the preview when the list is empty.
                     defaultSelected();
                     break;
