@@ -13,6 +13,7 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/$OCR_STUB_PORT) 2>/dev/null; then
   done
 fi
 export XDG_CONFIG_HOME=$OCR_STUB_DIR/config
+rm -rf "$XDG_CONFIG_HOME"  # a store holding an earlier CA of the same name would not take a new one
 cert-sync --quiet --user "$OCR_STUB_DIR/ca.crt" >/dev/null
 export http_proxy=http://127.0.0.1:$OCR_STUB_PORT https_proxy=http://127.0.0.1:$OCR_STUB_PORT
 export PATH=$stub/../bin:$PATH
