@@ -16,7 +16,7 @@ namespace O2S.Components.PDFRender4NET
         private PDFFile(string path)
         {
             this.path = path;
-            var info = Encoding.GetString(Run("pdfinfo", Quote(path)));
+            var info = System.Text.Encoding.UTF8.GetString(Run("pdfinfo", Quote(path)));
             PageCount = int.Parse(Regex.Match(info, @"^Pages:\s*(\d+)", RegexOptions.Multiline).Groups[1].Value);
         }
 
@@ -42,8 +42,6 @@ namespace O2S.Components.PDFRender4NET
         public void Dispose()
         {
         }
-
-        private static readonly System.Text.Encoding Encoding = System.Text.Encoding.UTF8;
 
         private static string Quote(string s)
         {
