@@ -60,23 +60,28 @@ namespace WindowsFormsApplication1
 			httpRequest.Headers.Add("Authorization", "APPCODE " + appcode);
 			//根据API的要求，定义相对应的Content-Type
 			httpRequest.ContentType = "application/json; charset=UTF-8";
-			if (0 < bodys.Length)
-			{
-				byte[] data = Encoding.UTF8.GetBytes(bodys);
-				using (Stream stream = httpRequest.GetRequestStream())
-				{
-					stream.Write(data, 0, data.Length);
-				}
-			}
 			try
 			{
+				if (0 < bodys.Length)
+				{
+					byte[] data = Encoding.UTF8.GetBytes(bodys);
+					using (Stream stream = httpRequest.GetRequestStream())
+					{
+						stream.Write(data, 0, data.Length);
+					}
+				}
 				httpResponse = (HttpWebResponse)httpRequest.GetResponse();
 			}
 			catch (WebException ex)
 			{
 				// GetResponse throws on an error status; the response attached to the exception is
-				// used so its body can still be read.
+				// used so its body can still be read. A failure with no response, such as no network, is
+				// shown and ends the call.
 				httpResponse = (HttpWebResponse)ex.Response;
+				if (httpResponse == null) {
+					MessageBox.Show(string.Format("PDF识别出现问题，代码{0}，信息{1}", ex.Status, ex.Message));
+					return;
+				}
 			}
 			 
 			Console.WriteLine(httpResponse.StatusCode);
@@ -147,21 +152,25 @@ namespace WindowsFormsApplication1
 			httpRequest.Headers.Add("Authorization", "APPCODE " + appcode);
 			//根据API的要求，定义相对应的Content-Type
 			httpRequest.ContentType = "application/json; charset=UTF-8";
-			if (0 < bodys.Length)
-			{
-				byte[] data = Encoding.UTF8.GetBytes(bodys);
-				using (Stream stream = httpRequest.GetRequestStream())
-				{
-					stream.Write(data, 0, data.Length);
-				}
-			}
 			try
 			{
+				if (0 < bodys.Length)
+				{
+					byte[] data = Encoding.UTF8.GetBytes(bodys);
+					using (Stream stream = httpRequest.GetRequestStream())
+					{
+						stream.Write(data, 0, data.Length);
+					}
+				}
 				httpResponse = (HttpWebResponse)httpRequest.GetResponse();
 			}
 			catch (WebException ex)
 			{
 				httpResponse = (HttpWebResponse)ex.Response;
+				if (httpResponse == null) {
+					MessageBox.Show(string.Format("PDF识别出现问题，代码{0}，信息{1}", ex.Status, ex.Message));
+					return;
+				}
 			}
 			// A non-200 reply is only logged to the console, and the counter is left unchanged.
 			if (httpResponse.StatusCode != HttpStatusCode.OK)

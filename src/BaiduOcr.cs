@@ -72,6 +72,7 @@ namespace WindowsFormsApplication1
 				// slots and a 500×1400 canvas. Convert.ToInt16 throws above 32767.
 				int width = Convert.ToInt16(image.Width * 0.5);
 				int height = Convert.ToInt16(image.Height * 0.5);
+				image.Dispose();
 				Image dafult = new Bitmap(width, height * 2);
 
 				DateTime sime1 = DateTime.Now;
@@ -104,6 +105,7 @@ namespace WindowsFormsApplication1
 							sb.Append(PdfOcr(client));
 						}
 						g.Dispose();
+						image2.Dispose();
 						Console.WriteLine("现在的页数是：" + cacount);
 						// Stops at the last page, so a short final batch ends early.
 						if (cacount == pagecount - 1) {
@@ -121,7 +123,7 @@ namespace WindowsFormsApplication1
 				System.Diagnostics.Process.Start("notepad.exe", fileName);
 				DateTime time2 = DateTime.Now;
 				TimeSpan timespan = time2.Subtract(sime1);
-				Console.WriteLine("时间差是：" + timespan.Milliseconds);
+				Console.WriteLine("时间差是：" + timespan.TotalMilliseconds);
 
 			} catch (Exception ex) {
 

@@ -123,7 +123,6 @@ namespace WindowsFormsApplication1
 				// Paints straight to the screen from the clean copy, so only the current rectangle
 				// shows.
 				Graphics gr = this.CreateGraphics();
-				gr = this.CreateGraphics();
 				gr.DrawImage(tempBmp, new Point(0, 0));
 				gr.Dispose();
 				tempBmp.Dispose();
@@ -153,18 +152,18 @@ namespace WindowsFormsApplication1
 
 		/// <summary>
 		/// Saves the selection under shortcut and puts the file path, not the image, on the
-		/// clipboard. A click without a drag gives zero size, and the Bitmap constructor throws.
+		/// clipboard. A click without a drag gives zero size, and then nothing is saved.
 		/// </summary>
 		private void btn_OK_Click(object sender, EventArgs e)
 		{
-			if (CatchFinished)
+			if (CatchFinished && CatchRect.Width > 0 && CatchRect.Height > 0)
 			{
 				Bitmap tempBitmap = new Bitmap(CatchRect.Width, CatchRect.Height);
 				Graphics tempGraphics = Graphics.FromImage(tempBitmap);
 				tempGraphics.DrawImage(originBmp,
 					new Rectangle(0, 0, CatchRect.Width, CatchRect.Height), CatchRect, GraphicsUnit.Pixel);
 				var fileName = Application.StartupPath + "\\shortcut\\" +  DateTime.Now.ToFileTimeUtc().ToString()+".jpg";
-				tempBitmap.Save(fileName);
+				tempBitmap.Save(fileName, ImageFormat.Jpeg);
 				Clipboard.SetText(fileName);
 				tempGraphics.Dispose();
 				CatchFinished = false;
@@ -180,6 +179,10 @@ namespace WindowsFormsApplication1
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing && (originBmp != null))
+			{
+				originBmp.Dispose();
 			}
 			base.Dispose(disposing);
 		}

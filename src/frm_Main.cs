@@ -70,6 +70,7 @@ namespace WindowsFormsApplication1
                     Bitmap screenImage = new Bitmap(screenBounds.Width, screenBounds.Height);
                     Graphics screenGraphics = Graphics.FromImage(screenImage);
                     screenGraphics.CopyFromScreen(new Point(0, 0), new Point(0, 0), new Size(screenBounds.Width, screenBounds.Height));//全屏截图作为截图窗体背景
+                    screenGraphics.Dispose();
                     catchForm.BackgroundImage = screenImage;
                     if (catchForm.ShowDialog() == DialogResult.OK)
                     {
@@ -83,6 +84,8 @@ namespace WindowsFormsApplication1
                         defaultSelected();
                     }
                     else this.Show();
+                    catchForm.Dispose();
+                    screenImage.Dispose();
                     break;
                 case (nameof(openpdf)):
                     file.Filter = "PDF（*.pdf)|*.pdf;";
@@ -120,7 +123,7 @@ namespace WindowsFormsApplication1
             else e.Effect = DragDropEffects.None;
 
             //取得文件名：
-            string[] MyStringArray = (string[])e.Data.GetData("FileNameW", true);
+            string[] MyStringArray = (string[])e.Data.GetData(DataFormats.FileDrop);
             if (MyStringArray == null || MyStringArray.Length == 0)return;
 
             //文件拖拽格式处理
@@ -137,7 +140,7 @@ namespace WindowsFormsApplication1
                 var endName = fileName.Substring(fileName.LastIndexOf(".",StringComparison.Ordinal));
 
                 //-》》》非格式
-                if (!fileFormat.Contains(endName)) break;
+                if (!fileFormat.Contains(endName.ToLower())) break;
                 addThumList(fileName);//画板缩略图
             }
             defaultSelected();
@@ -155,7 +158,7 @@ namespace WindowsFormsApplication1
             {
                 var fileExt = Path.GetExtension(file);
                 Image imgThumb;
-                if (fileExt.Equals(".pdf"))
+                if (fileExt.Equals(".pdf", StringComparison.OrdinalIgnoreCase))
                 {
                     PDFFile pdfFile = PDFFile.Open(file);//导入pdf
                     imgThumb = pdfFile.GetPageImage(0, 378f);//默认缩略图获取首页
@@ -213,7 +216,7 @@ namespace WindowsFormsApplication1
         private void exportFormat()
         {
             // A PDF can only go to txt or Word; an image can go to txt or either Excel option.
-            if (fileName.Contains(".pdf"))
+            if (fileName.ToLower().Contains(".pdf"))
             {
                 //点击的事pdf
                 rdexcel.Visible = false;
@@ -249,13 +252,13 @@ namespace WindowsFormsApplication1
                 // staying in the same order.
                 fileName = files[e.ItemIndex].ToString();//获取点击项的路径
 
-                if (fileName.Contains(".pdf"))
+                if (fileName.ToLower().Contains(".pdf"))
                 {
                     try
                     {
 
                         PDFFile pdfFile = PDFFile.Open(fileName);//导入pdf
-                        if (pdfFile.PageCount == 0) return;
+                        if (pdfFile.PageCount == 0) { pdfFile.Dispose(); return; }
                         //预览图显示
                         Bitmap tmpBitmap = pdfFile.GetPageImage(0, 378f);//默认缩略图获取首页
                         Size imageSize = new Size(tmpBitmap.Width, tmpBitmap.Height);
@@ -290,6 +293,7 @@ namespace WindowsFormsApplication1
                             height += pdfPicHeight;
                             pdfImage.Dispose();
                         }
+                        g.Dispose();
 
                         pictureBox1.Size = new Size(pdfPicWidth, pdfPicHeight * pdfPages);
                         pictureBox1.SizeMode = PictureBoxSizeMode.AutoSize;
@@ -317,6 +321,7 @@ namespace WindowsFormsApplication1
                     g = Graphics.FromImage(image);
                     //图片：左上处，图片后宽高
                     g.DrawImage(img, 0, 0);//用画笔在Image上画图
+                    g.Dispose();
                     img.Dispose();
                     rect = new Rectangle(0, 0, image.Size.Width, image.Size.Height);//图片框大小，切画板足够大
                 }
@@ -345,14 +350,14 @@ namespace WindowsFormsApplication1
                 MessageBox.Show("请打开一个文件");
                 return;
             }
-            if (!fileName.Contains(".pdf"))
+            if (!fileName.ToLower().Contains(".pdf"))
                 image.Save(Application.StartupPath + @"\tttt.tts", ImageFormat.Jpeg);//本地生成预览图转换
             
 
             if (rdtxt.Checked)
             {
                 BaiduOcr ocr = new BaiduOcr();
-                if (!fileName.Contains(".pdf"))
+                if (!fileName.ToLower().Contains(".pdf"))
                     ocr.Text();
                 else
                 {
@@ -365,7 +370,7 @@ namespace WindowsFormsApplication1
             }
             if (rdword.Checked)
             {
-                if (fileName.Contains(".pdf"))
+                if (fileName.ToLower().Contains(".pdf"))
                 {
                     SpirePdf sp = new SpirePdf();
                     sp.Word(fileName);
@@ -438,7 +443,8 @@ namespace WindowsFormsApplication1
             {
                 case (nameof(toolZoomIn)):
                     // Zoom changes only the draw rectangle, not the bitmap, e.g. 1000 x 800
-                    // becomes 1300 x 1040. Each side is limited to 32767 by Convert.ToInt16.
+                    // becomes 1300 x 1040. Each side is limited to 32767, so a step past it is not taken.
+                    if (rect.Width * 1.3 > short.MaxValue || rect.Height * 1.3 > short.MaxValue) break;
                     rect = new Rectangle(0, 0, Convert.ToInt16(rect.Width * 1.3), Convert.ToInt16(rect.Height * 1.3));
                     pictureBox1.Size = new Size(rect.Width, rect.Height);
                     pictureBox1.Invalidate();

@@ -31,6 +31,13 @@ public class MainWindowTests
             Assert.True(Ui.Get<RadioButton>(form, "rdword").Visible);
             Assert.False(Ui.Get<RadioButton>(form, "rdexcel").Visible);
             Assert.False(Ui.Get<RadioButton>(form, "rdvipexcel").Visible);
+
+            var upper = Path.GetTempPath() + "FIVE.PDF";
+            File.Copy(Ui.Data("five.pdf"), upper, true);
+            Assert.Empty(Ui.Messages(() => Ui.Drop(form, upper)));
+            Assert.Equal(2, Ui.Get<ListView>(form, "lv_file").Items.Count);
+            Assert.Equal(new Size(472, 3 * 236), Ui.Get<Image>(form, "image").Size);
+            Assert.True(Ui.Get<RadioButton>(form, "rdword").Visible);
         }
     }
 

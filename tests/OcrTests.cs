@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using WindowsFormsApplication1;
@@ -71,6 +72,23 @@ public class OcrTests
         DrawWords();
         var txt = Ui.NewOutput(".txt", () => Assert.Empty(Ui.Messages(new AliOcr().Text)));
         AssertWords(File.ReadAllText(txt));
+    }
+
+    [Fact]
+    public void AliyunNetworkFailureIsShownAndSpendsNoUse()
+    {
+        var ini = new IniFiles(Path.GetTempFileName());
+        ini.IniWriteValue("vip", "time", "3");
+        DrawWords();
+        var proxy = WebRequest.DefaultWebProxy;
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+        try
+        {
+            Assert.Contains("ConnectFailure", Assert.Single(Ui.Messages(new AliOcr().Text)));
+            Assert.Contains("ConnectFailure", Assert.Single(Ui.Messages(() => new AliOcr().Excel(3, ini))));
+            Assert.Equal("3", ini.IniReadValue("vip", "time"));
+        }
+        finally { WebRequest.DefaultWebProxy = proxy; }
     }
 
     [Fact]

@@ -33,7 +33,7 @@ static class Ui
 
     /// <summary>Hands file names to the window the way a drag does.</summary>
     public static void Drop(frm_Main form, params string[] files) =>
-        Call(form, "frm_Main_DragEnter", form, new DragEventArgs(new DataObject("FileNameW", files), 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
+        Call(form, "frm_Main_DragEnter", form, new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
 
     public static string Data(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
 

@@ -35,6 +35,10 @@ public class WindowJobsTests
             File.WriteAllText(text, "not a picture");
             Ui.Drop(form, Wide, text, Tall);
             Assert.Equal(3, List(form).Items.Count);
+
+            var upper = Ui.Picture(Path.GetTempPath() + "UPPER.PNG", 90, 60);
+            Assert.Empty(Ui.Messages(() => Ui.Drop(form, upper)));
+            Assert.Equal(new Size(90, 60), Preview(form));
         }
     }
 
@@ -69,6 +73,9 @@ public class WindowJobsTests
             Assert.Equal(new Size(100, 200), Preview(form));
             Ui.Click(form, "toolFlip");
             Assert.Equal(new Size(200, 100), Rect(form).Size);
+
+            for (var i = 0; i < 25; i++) Ui.Click(form, "toolZoomIn");
+            Assert.InRange(Rect(form).Width, short.MaxValue / 1.3, short.MaxValue);
         }
     }
 
@@ -94,22 +101,28 @@ public class WindowJobsTests
         }
     }
 
-    /// <summary>Clicks 快速截图 and, once the Catch form shows, drags over it and presses a button.</summary>
-    static void Screenshot(frm_Main form, string button)
+    /// <summary>Clicks 快速截图 and, once the Catch form shows, drags over it from (100,80) and presses the buttons.</summary>
+    static void Screenshot(frm_Main form, Point to, params string[] buttons)
     {
+        System.Exception error = null;
         var timer = new Timer { Interval = 200 };
         timer.Tick += delegate
         {
             var shot = Application.OpenForms.OfType<Catch>().FirstOrDefault();
             if (shot == null || !shot.Visible) return;
             timer.Stop();
-            Ui.Call(shot, "Catch_MouseDown", shot, new MouseEventArgs(MouseButtons.Left, 1, 100, 80, 0));
-            Ui.Call(shot, "Catch_MouseMove", shot, new MouseEventArgs(MouseButtons.Left, 0, 40, 120, 0));
-            Ui.Call(shot, "Catch_MouseUp", shot, new MouseEventArgs(MouseButtons.Left, 1, 40, 120, 0));
-            Ui.Get<Button>(shot, button).PerformClick();
+            try
+            {
+                Ui.Call(shot, "Catch_MouseDown", shot, new MouseEventArgs(MouseButtons.Left, 1, 100, 80, 0));
+                Ui.Call(shot, "Catch_MouseMove", shot, new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+                Ui.Call(shot, "Catch_MouseUp", shot, new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+                foreach (var button in buttons) Ui.Get<Button>(shot, button).PerformClick();
+            }
+            catch (System.Exception e) { error = e; shot.Close(); }
         };
         timer.Start();
         try { Ui.Click(form, "screenshot"); } finally { timer.Dispose(); }
+        Assert.Null(error);
     }
 
     [Fact]
@@ -117,10 +130,12 @@ public class WindowJobsTests
     {
         using (var form = Ui.Open())
         {
-            Screenshot(form, "btn_cancel");
+            Screenshot(form, new Point(40, 120), "btn_cancel");
+            Assert.Empty(List(form).Items);
+            Screenshot(form, new Point(40, 80), "btn_OK", "btn_cancel");
             Assert.Empty(List(form).Items);
 
-            Screenshot(form, "btn_OK");
+            Screenshot(form, new Point(40, 120), "btn_OK");
             var shot = (string)Assert.Single(Ui.Get<System.Collections.ArrayList>(form, "files"));
             Assert.StartsWith(Application.StartupPath + "\\shortcut\\", shot);
             using (var saved = Image.FromFile(shot))
