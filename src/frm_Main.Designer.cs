@@ -41,7 +41,7 @@ namespace WindowsFormsApplication1
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.openpdf = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.supper = new System.Windows.Forms.ToolStripButton();
+            this.support = new System.Windows.Forms.ToolStripButton();
             this.lv_file = new System.Windows.Forms.ListView();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.toolZoomIn = new System.Windows.Forms.ToolStripButton();
@@ -94,7 +94,7 @@ namespace WindowsFormsApplication1
             this.toolStripSeparator2,
             this.openpdf,
             this.toolStripSeparator1,
-            this.supper,
+            this.support,
             this.toolStripSeparator5,
             this.tieba});
             this.Menutool.Location = new System.Drawing.Point(0, 0);
@@ -142,13 +142,13 @@ namespace WindowsFormsApplication1
             this.toolStripSeparator1.Name = "toolStripSeparator1";
             this.toolStripSeparator1.Size = new System.Drawing.Size(6, 31);
             // 
-            // supper
+            // support
             // 
-            this.supper.Image = global::WindowsFormsApplication1.Properties.Resources.support;
-            this.supper.Name = "supper";
-            this.supper.Size = new System.Drawing.Size(102, 28);
-            this.supper.Text = "联系作者";
-            this.supper.Click += new System.EventHandler(this.tool_menu_Click);
+            this.support.Image = global::WindowsFormsApplication1.Properties.Resources.support;
+            this.support.Name = "support";
+            this.support.Size = new System.Drawing.Size(102, 28);
+            this.support.Text = "联系作者";
+            this.support.Click += new System.EventHandler(this.tool_menu_Click);
             // 
             // lv_file
             // 
@@ -422,7 +422,7 @@ namespace WindowsFormsApplication1
         private ToolStripButton openpicture;
         private ToolStripButton screenshot;
         private ToolStripButton openpdf;
-        private ToolStripButton supper;
+        private ToolStripButton support;
         private ToolStripSeparator toolStripSeparator4;
         private PictureBox pictureBox1;
         private GroupBox groupBox1;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using O2S.Components.PDFRender4NET;
 using System.IO;
 using System.Drawing.Imaging;
-using System.Windows.Forms;
 using WindowsFormsApplication1.Properties;
 
 namespace WindowsFormsApplication1
@@ -96,7 +95,7 @@ namespace WindowsFormsApplication1
                         defaultSelected();
                     }
                     break;
-                case (nameof(supper)):
+                case (nameof(support)):
                     image = Resources.use;
                     rect = new Rectangle(0, 0, image.Width, image.Height);
                     pictureBox1.Size = image.Size;

@@ -150,7 +150,7 @@ public class WindowJobsTests
     {
         using (var form = Ui.Open())
         {
-            Ui.Click(form, "supper");
+            Ui.Click(form, "support");
             Assert.Equal(new Size(400, 300), Ui.Get<Image>(form, "image").Size);
             Assert.Equal(new Size(400, 300), Preview(form));
         }
