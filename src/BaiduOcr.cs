@@ -73,56 +73,56 @@ namespace WindowsFormsApplication1
 				int width = Convert.ToInt16(image.Width * 0.5);
 				int height = Convert.ToInt16(image.Height * 0.5);
 				image.Dispose();
-				Image dafult = new Bitmap(width, height * 2);
+				Image canvas = new Bitmap(width, height * 2);
 
-				DateTime sime1 = DateTime.Now;
+				DateTime startTime = DateTime.Now;
 				StringBuilder sb = new StringBuilder();
 
 				// Pages run in batches of 50, reopening the PDF per batch; 120 pages give 3
 				// batches.
-				double progressStep = Math.Ceiling(pagecount / 50);
+				double batchCount = Math.Ceiling(pagecount / 50);
 
-				int cacount = 0;
-				for (int jj = 0; jj < progressStep; jj++) {
-					PDFFile pdffiletemp = PDFFile.Open(filename);
+				int pageIndex = 0;
+				for (int batch = 0; batch < batchCount; batch++) {
+					PDFFile batchFile = PDFFile.Open(filename);
 					for (int s = 0; s < 50; s++) {
-						Image image2 = pdffiletemp.GetPageImage(cacount, 378);
-						Graphics g = Graphics.FromImage(dafult);
+						Image pageImage = batchFile.GetPageImage(pageIndex, 378);
+						Graphics g = Graphics.FromImage(canvas);
 						// Even pages fill the top slot of a cleared canvas. Odd pages fill the bottom
 						// slot and trigger the OCR call for the pair.
-						if (cacount % 2 == 0) {
+						if (pageIndex % 2 == 0) {
 							g.Clear(Color.White);
-							g.DrawImage(image2, new System.Drawing.Rectangle(0, 0, width, height), new Rectangle(0, 0, image2.Width, image2.Height), GraphicsUnit.Pixel);
+							g.DrawImage(pageImage, new System.Drawing.Rectangle(0, 0, width, height), new Rectangle(0, 0, pageImage.Width, pageImage.Height), GraphicsUnit.Pixel);
 							// A last page with an even index has no partner, so it is sent at
 							// once.
-							if (cacount == pagecount - 1) {
-								dafult.Save(Application.StartupPath + "\\tttt.tts", ImageFormat.Jpeg);
+							if (pageIndex == pagecount - 1) {
+								canvas.Save(Application.StartupPath + "\\tttt.tts", ImageFormat.Jpeg);
 								sb.Append(PdfOcr(client));
 							}
 						} else {
-							g.DrawImage(image2, new System.Drawing.Rectangle(0, height, width, height), new Rectangle(0, 0, image2.Width, image2.Height), GraphicsUnit.Pixel);
-							dafult.Save(Application.StartupPath + "\\tttt.tts", ImageFormat.Jpeg);
+							g.DrawImage(pageImage, new System.Drawing.Rectangle(0, height, width, height), new Rectangle(0, 0, pageImage.Width, pageImage.Height), GraphicsUnit.Pixel);
+							canvas.Save(Application.StartupPath + "\\tttt.tts", ImageFormat.Jpeg);
 							sb.Append(PdfOcr(client));
 						}
 						g.Dispose();
-						image2.Dispose();
-						Console.WriteLine("现在的页数是：" + cacount);
+						pageImage.Dispose();
+						Console.WriteLine("现在的页数是：" + pageIndex);
 						// Stops at the last page, so a short final batch ends early.
-						if (cacount == pagecount - 1) {
+						if (pageIndex == pagecount - 1) {
 							break;
 						}
-						cacount++;
+						pageIndex++;
 
 					}
-					pdffiletemp.Dispose();
+					batchFile.Dispose();
 				}
 
 
 				var fileName = Application.StartupPath + "\\ocr\\" + DateTime.Now.ToFileTimeUtc().ToString() + ".txt";
 				File.WriteAllText(fileName, sb.ToString());
 				System.Diagnostics.Process.Start("notepad.exe", fileName);
-				DateTime time2 = DateTime.Now;
-				TimeSpan timespan = time2.Subtract(sime1);
+				DateTime endTime = DateTime.Now;
+				TimeSpan timespan = endTime.Subtract(startTime);
 				Console.WriteLine("时间差是：" + timespan.TotalMilliseconds);
 
 			} catch (Exception ex) {
@@ -174,15 +174,15 @@ namespace WindowsFormsApplication1
 				var image = File.ReadAllBytes(Application.StartupPath + "\\tttt.tts");
 				var result = client.TableRecognitionRequest(image, null);
 				JObject a = JObject.Parse(result.ToString());
-				String temp="";
+				String requestId="";
 				if (Convert.ToString(a["error_code"]).Length > 0) {
 					MessageBox.Show(string.Format("excel识别出现问题，代码{0}，信息{1}", a["error_code"], a["error_msg"]));
 					return;
 				}
 				// Table recognition is asynchronous, so the request id is polled for the finished
 				// file.
-				temp =a["result"][0]["request_id"].ToString();
-				getTableReuslt(client, temp);
+				requestId =a["result"][0]["request_id"].ToString();
+				getTableResult(client, requestId);
 				var fileName = Application.StartupPath + "\\ocr\\" + DateTime.Now.ToFileTimeUtc().ToString() + ".xls";
 				// tem.xls is replaced by each download, so it is copied to a timestamped name.
 				File.Copy(Application.StartupPath + "\\tem.xls", fileName);
@@ -192,7 +192,7 @@ namespace WindowsFormsApplication1
 			}
 		}
 		// 获取格式化文件的结果
-		private void getTableReuslt(Ocr client, String requestId)
+		private void getTableResult(Ocr client, String requestId)
 		{
 			var result = "";
 			JObject retJson;
