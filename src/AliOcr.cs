@@ -25,22 +25,22 @@ namespace WindowsFormsApplication1
 			string cache = Application.StartupPath + "\\tttt.tts";
 			FileStream file = new FileStream(cache, FileMode.Open);
 			BinaryReader br = new BinaryReader(file);
-			Byte[] Content = br.ReadBytes(Convert.ToInt32(file.Length));
+			Byte[] content = br.ReadBytes(Convert.ToInt32(file.Length));
 			br.Close();
 			file.Close();
-			string base64 = Convert.ToBase64String(Content);
+			string base64 = Convert.ToBase64String(content);
 
-			string querys = "";
+			string query = "";
 			// The image travels as base64 inside a hand-built JSON string.
-			string bodys = "{\"image\":\"" + base64 + "\",\"configure\":{\"min_size\":16,\"output_prob\":true,\"output_keypoints\":false}}";
+			string body = "{\"image\":\"" + base64 + "\",\"configure\":{\"min_size\":16,\"output_prob\":true,\"output_keypoints\":false}}";
 			string url = "https://tysbgpu.market.alicloudapi.com/api/predict/ocr_general";
 			HttpWebRequest httpRequest = null;
 			HttpWebResponse httpResponse = null;
 	 
-			// querys is empty, so the URL is used unchanged.
-			if (0 < querys.Length)
+			// query is empty, so the URL is used unchanged.
+			if (0 < query.Length)
 			{
-				url = url + "?" + querys;
+				url = url + "?" + query;
 			}
 	 
 			if (url.Contains("https://"))
@@ -62,9 +62,9 @@ namespace WindowsFormsApplication1
 			httpRequest.ContentType = "application/json; charset=UTF-8";
 			try
 			{
-				if (0 < bodys.Length)
+				if (0 < body.Length)
 				{
-					byte[] data = Encoding.UTF8.GetBytes(bodys);
+					byte[] data = Encoding.UTF8.GetBytes(body);
 					using (Stream stream = httpRequest.GetRequestStream())
 					{
 						stream.Write(data, 0, data.Length);
@@ -122,23 +122,22 @@ namespace WindowsFormsApplication1
 				return;
 			}
 			string cache = Application.StartupPath + "\\tttt.tts";
-			string bodys;
+			string body;
 			// cache is a local path here, so the base64 branch is the one taken; the other would
 			// send the address itself.
 			if (cache.StartsWith("http"))
 			{
-				bodys = "{\"image\":\"" + cache + "\",\"configure\":" + "{\"format\": \"xlsx\", \"finance\": false, \"dir_assure\": false}" + "}";
+				body = "{\"image\":\"" + cache + "\",\"configure\":" + "{\"format\": \"xlsx\", \"finance\": false, \"dir_assure\": false}" + "}";
 			} else {
 				FileStream file = new FileStream(cache, FileMode.Open);
 				BinaryReader br = new BinaryReader(file);
-				Byte[] Content = br.ReadBytes(Convert.ToInt32(file.Length));
+				Byte[] content = br.ReadBytes(Convert.ToInt32(file.Length));
 				br.Close();
 				file.Close();
-				string base64 = Convert.ToBase64String(Content);
-				bodys = "{\"image\":\"" + base64 + "\",\"configure\":" + "{\"format\": \"xlsx\", \"finance\": false, \"dir_assure\": false}" + "}";
+				string base64 = Convert.ToBase64String(content);
+				body = "{\"image\":\"" + base64 + "\",\"configure\":" + "{\"format\": \"xlsx\", \"finance\": false, \"dir_assure\": false}" + "}";
 			}
 
-			string method = "POST";
 			string url = "https://form.market.alicloudapi.com/api/predict/ocr_table_parse";
 			HttpWebRequest httpRequest = null;
 			HttpWebResponse httpResponse = null;
@@ -147,16 +146,16 @@ namespace WindowsFormsApplication1
 			ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(CheckValidationResult);
 			httpRequest = (HttpWebRequest)WebRequest.CreateDefault(new Uri(url));
 		 
-			httpRequest.Method = method;
+			httpRequest.Method = "POST";
 		 
 			httpRequest.Headers.Add("Authorization", "APPCODE " + appcode);
 			//根据API的要求，定义相对应的Content-Type
 			httpRequest.ContentType = "application/json; charset=UTF-8";
 			try
 			{
-				if (0 < bodys.Length)
+				if (0 < body.Length)
 				{
-					byte[] data = Encoding.UTF8.GetBytes(bodys);
+					byte[] data = Encoding.UTF8.GetBytes(body);
 					using (Stream stream = httpRequest.GetRequestStream())
 					{
 						stream.Write(data, 0, data.Length);
