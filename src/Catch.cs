@@ -101,9 +101,9 @@ namespace WindowsFormsApplication1
 			if (CatchStart)
 			{
 				Bitmap tempBmp = (Bitmap)originBmp.Clone();
-				Point startPoint = new Point(DownPoint.X, DownPoint.Y);
+				Point startPoint = DownPoint;
 				Graphics g = Graphics.FromImage(tempBmp);
-				Pen mPen = new Pen(Color.Blue, 1);
+				Pen pen = new Pen(Color.Blue, 1);
 				// Normalised so dragging left or up still gives a positive size. For example, a
 				// press at (100,80) and the mouse at (40,120) give origin (40,80) and size 60×40.
 				int pWidth = Math.Abs(e.X - DownPoint.X);
@@ -117,9 +117,9 @@ namespace WindowsFormsApplication1
 					startPoint.Y = e.Y;
 				}
 				CatchRect = new Rectangle(startPoint, new Size(pWidth, pHeight));
-				g.DrawRectangle(mPen, CatchRect);
+				g.DrawRectangle(pen, CatchRect);
 				g.Dispose();
-				mPen.Dispose();
+				pen.Dispose();
 				// Paints straight to the screen from the clean copy, so only the current rectangle
 				// shows.
 				Graphics gr = this.CreateGraphics();

@@ -39,20 +39,20 @@ namespace WindowsFormsApplication1
         #region 菜单栏
         private void tool_menu_Click(object sender, EventArgs e)
         {
-            ToolStripButton mn = sender as ToolStripButton;
-            if (mn == null) return;
-            OpenFileDialog file = new OpenFileDialog();
-            switch (mn.Name)
+            ToolStripButton button = sender as ToolStripButton;
+            if (button == null) return;
+            OpenFileDialog fileDialog = new OpenFileDialog();
+            switch (button.Name)
             {
                 case (nameof(openpicture)):
-                    file.Filter = "栅格数据（*.jpg，*.jpeg，*.png，*.bmp，*.tif，*.tiff)|*.tif;*.tiff;*.jpg;*.jpeg;*.png;*.bmp;";
-                    file.Multiselect = true;
-                    if (file.ShowDialog() == DialogResult.OK)
+                    fileDialog.Filter = "栅格数据（*.jpg，*.jpeg，*.png，*.bmp，*.tif，*.tiff)|*.tif;*.tiff;*.jpg;*.jpeg;*.png;*.bmp;";
+                    fileDialog.Multiselect = true;
+                    if (fileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        string[] fil = file.FileNames;
-                        for (int i = 0; i < fil.Length; i++)
+                        string[] fileNames = fileDialog.FileNames;
+                        for (int i = 0; i < fileNames.Length; i++)
                         {
-                            var fileName = fil[i];//逐个获取要打开的文件的名称
+                            var fileName = fileNames[i];//逐个获取要打开的文件的名称
                             addThumList(fileName);
                         }
                         defaultSelected();
@@ -87,11 +87,11 @@ namespace WindowsFormsApplication1
                     screenImage.Dispose();
                     break;
                 case (nameof(openpdf)):
-                    file.Filter = "PDF（*.pdf)|*.pdf;";
-                    file.Multiselect = false;
-                    if (file.ShowDialog() == DialogResult.OK)
+                    fileDialog.Filter = "PDF（*.pdf)|*.pdf;";
+                    fileDialog.Multiselect = false;
+                    if (fileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        addThumList(file.FileNames[0]);
+                        addThumList(fileDialog.FileNames[0]);
                         defaultSelected();
                     }
                     break;
@@ -122,15 +122,15 @@ namespace WindowsFormsApplication1
             else e.Effect = DragDropEffects.None;
 
             //取得文件名：
-            string[] MyStringArray = (string[])e.Data.GetData(DataFormats.FileDrop);
-            if (MyStringArray == null || MyStringArray.Length == 0)return;
+            string[] droppedFiles = (string[])e.Data.GetData(DataFormats.FileDrop);
+            if (droppedFiles == null || droppedFiles.Length == 0)return;
 
             //文件拖拽格式处理
             ///-》》》非图片，pdf过滤
             const string fileFormat = ".jpg.jpeg.png.bmp.tif.tiff.pdf";
             // The first file that fails a check ends the loop, so later files in the same drop are
             // not added.
-            foreach (var fileName in MyStringArray)
+            foreach (var fileName in droppedFiles)
             {
                 //-》》》非文件
                 if (!File.Exists(fileName)) break;
@@ -181,8 +181,8 @@ namespace WindowsFormsApplication1
             }
             // The item shows only the part after the last backslash and uses the thumbnail just
             // added.
-            var lvms = new System.Windows.Forms.ListViewItem(file.Substring(file.LastIndexOf(@"\") + 1), imageList1.Images.Count - 1);
-            lv_file.Items.Add(lvms);
+            var listItem = new System.Windows.Forms.ListViewItem(file.Substring(file.LastIndexOf(@"\") + 1), imageList1.Images.Count - 1);
+            lv_file.Items.Add(listItem);
         }
         #endregion
 
@@ -312,7 +312,7 @@ namespace WindowsFormsApplication1
                 {
                     // The file is copied into a new bitmap and then disposed, so the file is not
                     // left locked.
-                    Bitmap img = new Bitmap(files[e.ItemIndex].ToString());
+                    Bitmap img = new Bitmap(fileName);
                     pictureBox1.Size = img.Size;
                     pictureBox1.SizeMode = PictureBoxSizeMode.AutoSize;
 
@@ -436,9 +436,9 @@ namespace WindowsFormsApplication1
         #region 工具栏
         private void tool_Click(object sender, EventArgs e)
         {
-            ToolStripButton mn = sender as ToolStripButton;
-            if (mn == null) return;
-            switch (mn.Name)
+            ToolStripButton button = sender as ToolStripButton;
+            if (button == null) return;
+            switch (button.Name)
             {
                 case (nameof(toolZoomIn)):
                     // Zoom changes only the draw rectangle, not the bitmap, e.g. 1000 x 800
